@@ -116,7 +116,7 @@ public class BulletScript : MonoBehaviour {
             Transform obj1;
             obj1 = Instantiate(prefSoundBomb);
             obj1.position = collision.transform.position;
-            obj1.GetComponent<AudioSource>().volume = Camera.main.GetComponent<DefenderController>().valueSound / 100;
+            obj1.GetComponent<AudioSource>().volume = Camera.main.GetComponent<DefenderController>().valueSound / 100f;
             Destroy(gameObject);
         }
     }

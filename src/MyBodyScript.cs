@@ -241,9 +241,9 @@ public class MyBodyScript : MonoBehaviour
             PlayerPrefs.SetInt("maxscore", defender.score);
         }
         PlayerPrefs.Save();
-        // The interstitial plays only when one is loaded and IterationADS equals 3. The counter is
+        // The interstitial plays only when one is loaded, IterationADS equals 3 and no_ADS is 0. The counter is
         // reset to 0 and saved before ShowADS.
-        if (adsScript.bannerLoaded && PlayerPrefs.GetInt("IterationADS") == 3)
+        if (adsScript.bannerLoaded && PlayerPrefs.GetInt("IterationADS") == 3 && PlayerPrefs.GetInt("no_ADS") == 0)
         {
             PlayerPrefs.SetInt("IterationADS", 0);
             PlayerPrefs.Save();
@@ -377,7 +377,7 @@ public class MyBodyScript : MonoBehaviour
             Transform prefSound = Instantiate(prefSoundBomb);
             prefSound.position = collision.transform.position;
             // The sound volume is the DefenderController's valueSound divided by 100.
-            prefSound.GetComponent<AudioSource>().volume = Camera.main.transform.GetComponent<DefenderController>().valueSound / 100; //громкость звука
+            prefSound.GetComponent<AudioSource>().volume = Camera.main.transform.GetComponent<DefenderController>().valueSound / 100f; //громкость звука
 
             // Damage depends on the projectile: shipBullet removes 5 lives, airBullet 10 and
             // btrBullet 1.
@@ -396,7 +396,7 @@ public class MyBodyScript : MonoBehaviour
 
             Transform prefSound = Instantiate(prefSoundBomb);
             prefSound.position = collision.transform.position;
-            prefSound.GetComponent<AudioSource>().volume = Camera.main.transform.GetComponent<DefenderController>().valueSound / 100; //громкость звука
+            prefSound.GetComponent<AudioSource>().volume = Camera.main.transform.GetComponent<DefenderController>().valueSound / 100f; //громкость звука
 
             Camera.main.transform.GetComponent<DefenderController>().RemovLives(10);
             Destroy(collision.transform.gameObject);

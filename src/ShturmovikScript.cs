@@ -115,7 +115,7 @@ public class ShturmovikScript : MonoBehaviour {
         if (lives <= 0)
         {
           var totalKilling = PlayerPrefs.GetInt("countKillsStormTroopers") + 1;
-          if (totalKilling >= 500 && PlayerPrefs.GetInt("achivKillerStormTroopers1stLevel") == 0 && (PlayerPrefs.GetInt("AddachivKillerStormTroopers1stLevel") == 0))
+          if (totalKilling >= 500 && PlayerPrefs.GetInt("achivKillerStormTroopers3stLevel") == 0 && (PlayerPrefs.GetInt("AddachivKillerStormTroopers3stLevel") == 0))
           {
             Camera.main.transform.GetComponent<AchivmentsScript>().AddAchive("achivKillerStormTroopers", 3);
           }
@@ -148,7 +148,7 @@ public class ShturmovikScript : MonoBehaviour {
         if (lives <= 0)
         {
           var totalKilling = PlayerPrefs.GetInt("countKillsStormTroopers") + 1;
-          if (totalKilling >= 500 && PlayerPrefs.GetInt("achivKillerStormTroopers1stLevel") == 0 && (PlayerPrefs.GetInt("AddachivKillerStormTroopers1stLevel") == 0))
+          if (totalKilling >= 500 && PlayerPrefs.GetInt("achivKillerStormTroopers3stLevel") == 0 && (PlayerPrefs.GetInt("AddachivKillerStormTroopers3stLevel") == 0))
           {
             Camera.main.transform.GetComponent<AchivmentsScript>().AddAchive("achivKillerStormTroopers", 3);
           }
