@@ -34,7 +34,7 @@ namespace UnityEngine
                 position = pos;
                 rotation = rot;
             }
-            if (p != null && gameObject.activeInHierarchy) Engine.Activated(gameObject);
+            if (gameObject.activeInHierarchy) Engine.Activated(gameObject);
         }
 
         public Vector3 position
