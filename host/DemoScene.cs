@@ -42,7 +42,7 @@ static partial class Scenes
 
         for (int i = 1; i <= 2; i++)
         {
-            GameObject b = Obj("Bomber" + i).At(i == 1 ? -20 : 20, 150, -500 - 20 * i).Sphere(8, true, 1);
+            GameObject b = Obj("Bomber" + i).At(i == 1 ? 0 : 20, 150, -500 - 20 * i).Sphere(8, true, 1);
             Add<Animation>(b);
             Obj("bomber/Particle1", b.transform, typeof(ParticleSystem)).Off();
             Obj("bomber/Particle2", b.transform, typeof(ParticleSystem)).Off();

@@ -10,6 +10,9 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
 
     void Awake()
     {
+        // Магазин подписывается заново при каждой загрузке: подписчики прошлой сцены уничтожены
+        OnPurchaseConsumable = null;
+
         // Товары магазина
         ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
         builder.AddProduct("no_ads", ProductType.NonConsumable);

@@ -34,7 +34,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform { get; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -89,14 +88,10 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
     }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
 }

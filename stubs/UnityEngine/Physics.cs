@@ -53,20 +53,18 @@ namespace UnityEngine
         public Collider collider;
         public Transform transform => collider.transform;
         public GameObject gameObject => collider.gameObject;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public float distance;
         public Transform transform => collider?.transform;
     }
 
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
         static HashSet<(SphereCollider, SphereCollider)> touching = new HashSet<(SphereCollider, SphereCollider)>();
 
         internal static void Clear() => touching.Clear();
@@ -140,7 +138,7 @@ namespace UnityEngine
                 float t = -bq - (float)Math.Sqrt(disc);
                 if (t < 0 || t > best) continue;
                 best = t;
-                hitInfo = new RaycastHit { collider = c, distance = t, point = origin + dir * t };
+                hitInfo = new RaycastHit { collider = c, distance = t };
             }
             return hitInfo.collider != null;
         }

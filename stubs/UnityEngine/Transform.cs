@@ -14,7 +14,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Quaternion localRotation { get => localRot; set => localRot = value.Normalized(); }
         public Vector3 localScale { get => scale; set => scale = value; }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
         public Transform parent { get => parentTransform; set => SetParent(value, true); }
         public Transform root => parentTransform == null ? this : parentTransform.root;
@@ -49,7 +48,7 @@ namespace UnityEngine
             set => localRot = parentTransform == null ? value.Normalized() : (Quaternion.Inverse(parentTransform.rotation) * value.Normalized()).Normalized();
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
@@ -70,16 +69,9 @@ namespace UnityEngine
 
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
-        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRotation = localRot * q;
-            else rotation = q * rotation;
-        }
+        public void Rotate(Vector3 eulers) => localRotation = localRot * Quaternion.Euler(eulers);
+        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
-        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
         public void Translate(Vector3 translation, Space relativeTo)
         {
             position += relativeTo == Space.World ? translation : TransformDirection(translation);
