@@ -25,6 +25,7 @@ static class Game
         CnInputManager.SetButton("Fire", false);
         UnityEngine.Random.InitState(1);
         Engine.BuildScene = Scenes.Build;
+        Engine.Reset();
         Engine.LoadScene(scene);
     }
 
