@@ -235,16 +235,7 @@ static partial class Scenes
         rpgScript.prefBulletRPG = rpgBullet;
 
         // Auto zenitka (AutoZenitkaScript) and the rocket launcher (RacetnicaScript): bought in the shop.
-        GameObject auto = Obj("AutoZenitka", null, typeof(AudioSource)).At(12, 10, 6).Off();
-        Transform autoBashnya = Turret(Obj("autoBashnya_2", auto.transform).transform, new Vector3(6, 180, 0));
-        var autoScript = Add<AutoZenitkaScript>(auto);
-        autoScript.GlobalObject = auto.transform;
-        autoScript.zenitkaBashnya = autoBashnya;
-        autoScript.rightStvol = autoBashnya.Find("Box007/Box001");
-        autoScript.liftStvol = autoBashnya.Find("Box007/Box002");
-        autoScript.pointBulletRight = autoScript.rightStvol.Find("PointBullet");
-        autoScript.pointBulletLeft = autoScript.liftStvol.Find("PointBullet");
-        autoScript.prefBulletZenitki = autoBullet;
+        GameObject auto = AutoZenitka<AutoZenitkaScript>(autoBullet).Off();
         GameObject launcher = Obj("Raketnica").At(-15, 8, -10).Off();
         var rac = Add<RacetnicaScript>(launcher);
         rac.pointFire = Obj("PointFire", launcher.transform).At(0, 2, 0, -30).transform;

@@ -29,16 +29,7 @@ static partial class Scenes
         Add<testStrelby>(Obj("Target").At(0, 11, 0).Sphere(6, false)); // round the body: shots log "Target"
 
         // The auto zenitka looks for tag "bomber" with a BomberScript: the demo's bombers are left untagged.
-        GameObject auto = Obj("AutoZenitka", null, typeof(AudioSource)).At(12, 10, 6);
-        Transform bashnya = Turret(Obj("autoBashnya_2", auto.transform).transform, new Vector3(6, 180, 0));
-        var zen = Add<AutoZenitkaDemoScript>(auto);
-        zen.GlobalObject = auto.transform;
-        zen.zenitkaBashnya = bashnya;
-        zen.rightStvol = bashnya.Find("Box007/Box001");
-        zen.liftStvol = bashnya.Find("Box007/Box002");
-        zen.pointBulletRight = zen.rightStvol.Find("PointBullet");
-        zen.pointBulletLeft = zen.liftStvol.Find("PointBullet");
-        zen.prefBulletZenitki = autoBullet;
+        AutoZenitka<AutoZenitkaDemoScript>(autoBullet);
 
         for (int i = 1; i <= 2; i++)
         {

@@ -99,6 +99,22 @@ static partial class Scenes
         return go;
     }
 
+    // The auto zenitka (AutoZenitkaScript, or the demo's AutoZenitkaDemoScript, wired alike) with its turret.
+    static GameObject AutoZenitka<T>(Transform bullet) where T : MonoBehaviour
+    {
+        GameObject auto = Obj("AutoZenitka", null, typeof(AudioSource)).At(12, 10, 6);
+        Transform bashnya = Turret(Obj("autoBashnya_2", auto.transform).transform, new Vector3(6, 180, 0));
+        dynamic zen = Add<T>(auto);
+        zen.GlobalObject = auto.transform;
+        zen.zenitkaBashnya = bashnya;
+        zen.rightStvol = bashnya.Find("Box007/Box001");
+        zen.liftStvol = bashnya.Find("Box007/Box002");
+        zen.pointBulletRight = bashnya.Find("Box007/Box001/PointBullet");
+        zen.pointBulletLeft = bashnya.Find("Box007/Box002/PointBullet");
+        zen.prefBulletZenitki = bullet;
+        return auto;
+    }
+
     static Sprite Art(string name) => new Sprite { name = name };
     static Material Mat(string name) => new Material { name = name };
 
