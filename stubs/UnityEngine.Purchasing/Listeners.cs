@@ -13,7 +13,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(string productId);
-        void InitiatePurchase(Product product);
     }
 
     public interface IExtensionProvider

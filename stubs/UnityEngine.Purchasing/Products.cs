@@ -1,4 +1,4 @@
-// Stands in for the store's (Unity IAP) products: no prices, every one available.
+// Stands in for the store's (Unity IAP) products: no prices.
 using System;
 
 namespace UnityEngine.Purchasing
@@ -24,7 +24,6 @@ namespace UnityEngine.Purchasing
     {
         public ProductDefinition definition { get; }
         public ProductMetadata metadata { get; } = new ProductMetadata();
-        public bool availableToPurchase { get; } = true;
 
         public Product(ProductDefinition definition)
         {

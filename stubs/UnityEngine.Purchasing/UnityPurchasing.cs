@@ -61,11 +61,6 @@ namespace UnityEngine.Purchasing
                     Console.WriteLine("Store: unknown product " + productId);
                     return;
                 }
-                InitiatePurchase(product);
-            }
-
-            public void InitiatePurchase(Product product)
-            {
                 Console.WriteLine("Store: purchase of " + product.definition.id + " declined (unpaid)");
                 listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
             }
