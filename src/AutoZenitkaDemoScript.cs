@@ -140,6 +140,8 @@ public class AutoZenitkaDemoScript : MonoBehaviour {
 			if (myAngleType1 <= 5f && myAngleType2 <= 5f) {
 				//разрешаем огонь прицелились
 				fire = true;
+			} else {
+				fire = false;
 			}
 
 		}
@@ -170,11 +172,11 @@ public class AutoZenitkaDemoScript : MonoBehaviour {
 
 				if (thisStvol == 1) {
 					//Огонь стволик 1
-					Fire (rightStvol);
+					Fire (liftStvol);
 					thisStvol = 2;
 				} else {
-					//Огонь левый стволик 2
-					Fire (liftStvol);
+					//Огонь правый стволик 2
+					Fire (rightStvol);
 					thisStvol = 1;
 				}
 			}

@@ -144,6 +144,8 @@ public class AutoZenitkaScript : MonoBehaviour {
 			if (myAngleType1 <= 5f && myAngleType2 <= 5f) {
 				//разрешаем огонь прицелились
 				fire = true;
+			} else {
+				fire = false;
 			}
 
 		}
@@ -184,11 +186,11 @@ public class AutoZenitkaScript : MonoBehaviour {
 				} else {
 					if (thisStvol == 1) {
 						//Огонь стволик 1
-						Fire (rightStvol);
+						Fire (liftStvol);
 						thisStvol = 2;
 					} else {
-						//Огонь левый стволик 2
-						Fire (liftStvol);
+						//Огонь правый стволик 2
+						Fire (rightStvol);
 						thisStvol = 1;
 					}
 					if (termValueZenitki < 100) {

@@ -55,7 +55,7 @@ public class BTRScript : MonoBehaviour {
 		} 
 
 
-		if (start == true && end == true && DoablSpeed > 0) {
+		if (start == true && (end == true || lives <= 0) && DoablSpeed > 0) {
 			//Огонь из пушки
 			if (lives > 0) {
 				dTime += Time.deltaTime;

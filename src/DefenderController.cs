@@ -116,6 +116,10 @@ public class DefenderController : MonoBehaviour {
     {
     }
 
+    void OnDestroy() {
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
+    }
+
     private void SetLangvich(int index){
         lang = index;
 		if(index == 0){
@@ -487,7 +491,7 @@ public class DefenderController : MonoBehaviour {
 		}
 		ReloadFire();
 		// Время игры
-        dTime += Time.deltaTime;
+        if (!pause) dTime += Time.deltaTime;
 		// Прицел ракетницы
 		if(start && thisGun == 4){
 			if(prefRacetnica.GetComponent<RacetnicaScript>().freeCauntBullet > 0){
@@ -520,6 +524,7 @@ public class DefenderController : MonoBehaviour {
 					}
 				}
 			}else{
+				racetnicaMushka.Find("OK").gameObject.SetActive(false);
 				racetnicaMushka.Find("NO").gameObject.SetActive(true);
 			}
 		}
@@ -646,15 +651,9 @@ public class DefenderController : MonoBehaviour {
         } else {
             if (fire) {
                 fire = false;
-                if (thisGun == 1) {
-                    gameObject.GetComponent<ZenikaScript>().fire = false;
-                }
-                if (thisGun == 2) {
-                    gameObject.GetComponent<PushkaScript>().fire = false;
-                }
-                if (thisGun == 3) {
-                    gameObject.GetComponent<RPGScript>().fire = false;
-                }
+                gameObject.GetComponent<ZenikaScript>().fire = false;
+                gameObject.GetComponent<PushkaScript>().fire = false;
+                gameObject.GetComponent<RPGScript>().fire = false;
             }
         }
 	}
@@ -854,7 +853,7 @@ public class DefenderController : MonoBehaviour {
 		for(int i=1;i<=countShip1;i++){
 			Vector3 pozition = Vector3.zero;
 			int cout = 0;
-			while(i <= 100){
+			while(cout <= 100){
 				if(countShip1 <= 12){
 					Vector2 vec = UnityEngine.Random.insideUnitCircle * 1300;
 					pozition = new Vector3(vec.x, 0,vec.y);
@@ -896,7 +895,7 @@ public class DefenderController : MonoBehaviour {
 		for(int i=1;i<=countShip1;i++){
 			Vector3 pozition = Vector3.zero;
 			int cout = 0;
-			while(i <= 100){
+			while(cout <= 100){
 				if(countShip1 <= 15){
 					Vector2 vec = UnityEngine.Random.insideUnitCircle * 1300;
 					pozition = new Vector3(vec.x, 0,vec.y);
@@ -938,7 +937,7 @@ public class DefenderController : MonoBehaviour {
 		for(int i=1;i<=countShip;i++){
 			Vector3 pozition = Vector3.zero;
 			int cout = 0;
-			while(i <= 100){
+			while(cout <= 100){
 				if(countShip <= 10){
 					Vector2 vec = UnityEngine.Random.insideUnitCircle * 3000;
 					pozition = new Vector3(vec.x, 0,vec.y);
@@ -986,7 +985,7 @@ public class DefenderController : MonoBehaviour {
         for (int i = 1; i <= countBomber; i++) {
             Vector3 pozition = Vector3.zero;
             int cout = 0;
-            while (i <= 100) {
+            while (cout <= 100) {
                 Vector2 vec = UnityEngine.Random.insideUnitCircle * 1000;
                 pozition = new Vector3(vec.x, 150, vec.y);
                 if (countBomber <= 2) {
@@ -1023,7 +1022,7 @@ public class DefenderController : MonoBehaviour {
         for (int i = 1; i <= countBomber; i++) {
             Vector3 pozition = Vector3.zero;
             int cout = 0;
-            while (i <= 100) {
+            while (cout <= 100) {
                 Vector2 vec = UnityEngine.Random.insideUnitCircle * 1000;
                 pozition = new Vector3(vec.x, 120, vec.y);
                 if (Vector3.Distance(pozition, gameObject.transform.position) >= 600) {

@@ -4,7 +4,7 @@
  * ready. ShowADS then stores a target scene, shows the interstitial, and the close or click
  * callback loads that scene; if no interstitial can be shown, ShowADS loads the scene straight
  * away. In other scenes, Start plays a loading animation, registers rewarded-video callbacks, and
- * shows a non-skippable video at once if one is available. A finished reward adds 300 money
+ * shows a rewarded video at once if one is available. A finished reward adds 300 money
  * through the GetMoney/SetMoney pair and returns to scene 2.
  */
 using UnityEngine;
@@ -28,7 +28,7 @@ public class MainAdsScript : MonoBehaviour, INonSkippableVideoAdListener, IInter
     public Transform prefPanelError;
     public GameObject panelLoad;
     /// <summary>
-    /// Set when a non-skippable video is shown, and checked in onRewardedVideoLoaded so the video
+    /// Set when a rewarded video is shown, and checked in onRewardedVideoLoaded so the video
     /// is not shown a second time. A finished reward clears it.
     /// </summary>
     private bool onShow;
@@ -42,7 +42,7 @@ public class MainAdsScript : MonoBehaviour, INonSkippableVideoAdListener, IInter
 
     private void Start()
     {
-        Appodeal.initialize("YOUR_APPODEAL_APP_KEY", Appodeal.INTERSTITIAL | Appodeal.NON_SKIPPABLE_VIDEO);
+        Appodeal.initialize("YOUR_APPODEAL_APP_KEY", Appodeal.INTERSTITIAL | Appodeal.REWARDED_VIDEO);
 
         if (SceneManager.GetActiveScene().buildIndex == 1)
         {
@@ -70,10 +70,10 @@ public class MainAdsScript : MonoBehaviour, INonSkippableVideoAdListener, IInter
         }
         else
         {
-            if (Appodeal.canShow(Appodeal.NON_SKIPPABLE_VIDEO))
+            if (Appodeal.canShow(Appodeal.REWARDED_VIDEO))
             {
                 onShow = true;
-                Appodeal.show(Appodeal.NON_SKIPPABLE_VIDEO);
+                Appodeal.show(Appodeal.REWARDED_VIDEO);
             }
         }
     }
@@ -114,12 +114,12 @@ public class MainAdsScript : MonoBehaviour, INonSkippableVideoAdListener, IInter
 
     public void onRewardedVideoLoaded()
     {
-        // In scene 3 a rewarded-video load event triggers the non-skippable video, but only if it
-        // is loaded, showable and not already shown.
-        if (SceneManager.GetActiveScene().buildIndex == 3 && Appodeal.isLoaded(Appodeal.NON_SKIPPABLE_VIDEO) && !onShow && Appodeal.canShow(Appodeal.NON_SKIPPABLE_VIDEO))
+        // In scene 3 a rewarded-video load event shows the video, but only if it is loaded,
+        // showable and not already shown.
+        if (SceneManager.GetActiveScene().buildIndex == 3 && Appodeal.isLoaded(Appodeal.REWARDED_VIDEO) && !onShow && Appodeal.canShow(Appodeal.REWARDED_VIDEO))
         {
             onShow = true;
-            Appodeal.show(Appodeal.NON_SKIPPABLE_VIDEO);
+            Appodeal.show(Appodeal.REWARDED_VIDEO);
         }
     }
     public void onRewardedVideoFinished(int amount, string name)

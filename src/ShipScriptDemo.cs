@@ -73,6 +73,7 @@ public class ShipScriptDemo : MonoBehaviour
                 if (Vector3.Distance(transform.position, Camera.main.transform.position) > 250)
                 {
                     stop = false;
+                    minDist = 9999;
                 }
             }
         }
@@ -171,7 +172,7 @@ public class ShipScriptDemo : MonoBehaviour
             }
         }
 
-        if (collision.transform.tag == "raceta")
+        if (collision.transform.tag == "raceta" && lives > 0)
         {
             lives = 0;
 

@@ -184,6 +184,10 @@ public class ShopScript : MonoBehaviour {
 	{
 	}
 
+	void OnDestroy () {
+		SceneManager.sceneLoaded -= SceneManager_sceneLoaded2;
+	}
+
 	private void PurchaseManager_OnPurchaseConsumable (PurchaseEventArgs args)
 	{
 		if (!buy_5000) {

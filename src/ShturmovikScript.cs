@@ -34,7 +34,7 @@ public class ShturmovikScript : MonoBehaviour {
           speed = 50;
           step1 = false;
           step2 = true;
-          transform.Rotate(new Vector3(-5, transform.rotation.y, transform.rotation.z));
+          transform.Rotate(new Vector3(-5, 0, 0));
           dTime = 0;
         }
       }
@@ -47,9 +47,9 @@ public class ShturmovikScript : MonoBehaviour {
           prefBulletBomber.rotation = Quaternion.Lerp(prefBulletBomber.rotation, asd, 50f);
           prefBulletBomber.gameObject.GetComponent<Rigidbody>().isKinematic = false;
           prefBulletBomber.parent = null;
-          prefBulletBomber.Rotate(new Vector3(-8, prefBulletBomber.rotation.y, prefBulletBomber.rotation.z));
+          prefBulletBomber.Rotate(new Vector3(-8, 0, 0));
           prefBulletBomber.gameObject.GetComponent<Rigidbody>().AddForce(prefBulletBomber.forward * 300);
-          transform.Rotate(new Vector3(-60, transform.rotation.y, transform.rotation.z));
+          transform.Rotate(new Vector3(-60, 0, 0));
           speed = 30;
           step2 = false;
           step3 = true;
@@ -61,7 +61,7 @@ public class ShturmovikScript : MonoBehaviour {
         dTime = dTime + Time.deltaTime;
         if (dTime >= 0.2)
         {
-          transform.Rotate(new Vector3(38, transform.rotation.y, transform.rotation.z));
+          transform.Rotate(new Vector3(38, 0, 0));
           speed = 25;
           step3 = false;
           dTime = 0;

@@ -75,12 +75,12 @@ public class ZenikaScript : MonoBehaviour
                 {
                     if (thisStvol == 1)
                     {
-                        Fire(rightStvol);
+                        Fire(liftStvol);
                         thisStvol = 2;
                     }
                     else
                     {
-                        Fire(liftStvol);
+                        Fire(rightStvol);
                         thisStvol = 1;
                     }
 

@@ -1,4 +1,4 @@
-// Бой, сцена 1: issue 4, работы 1, 2, 4-8; issue 5, промахи 2 и 3.
+// Бой, сцена 1: issue 4, работы 1, 2, 4-8; issue 5, промахи 2 и 3; issue 9, находка 4.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -226,6 +226,10 @@ public class BattleTests
         Assert.True(!On("Menu") && On("PanelNext") && body != null);
 
         Dc.NextRound();
+        Dc.OpenCloseMenu();     // пауза сразу: часы раунда стоят, бомберы ждут
+        Game.Frames(50);
+        Assert.Empty(Tagged("bomber"));
+        Dc.OpenCloseMenu();
         Game.Frames(30);
         int[] Speeds() => new[] { "Ship", "Ship2", "Ship3", "btr", "bomber" }.SelectMany(Tagged)
             .Select(g => (int)((dynamic)g.GetComponents<MonoBehaviour>()[0]).DoablSpeed).Distinct().ToArray();

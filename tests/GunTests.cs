@@ -1,4 +1,4 @@
-// Guns of the battle (issue 4 job 3), the new classes of issue 3, the damage rules they rest on, issue 5 slip 1.
+// Guns of the battle (issue 4 job 3), the new classes of issue 3, the damage rules they rest on, issue 5 slip 1, issue 9 find 5.
 using System;
 using System.IO;
 using System.Linq;
@@ -65,10 +65,10 @@ public class GunTests
         Axis(0, 0);
         Fire(true);
         Game.Frames(100);
+        Dc.SetRPG(); // switched with Fire held: the release stops the zenitka too
         Fire(false);
-        Game.Frames(1);
+        Game.Frames(30);
         Assert.Equal("694", Ammo("Zenitka").text);
-        Dc.SetRPG();
         Assert.Equal(30, Dc.rPGGlobal.eulerAngles.y, 1); // the new gun keeps the aim
         Dc.SetRacetnica();
         Assert.Same(Dc.racetnicaBashnya, Camera.main.transform.parent);

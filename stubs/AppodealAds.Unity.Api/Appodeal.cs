@@ -7,8 +7,8 @@ namespace AppodealAds.Unity.Api
     public static class Appodeal
     {
         public const int INTERSTITIAL = 1;
-        // The video type; its loads are reported to the rewarded-video callbacks.
         public const int NON_SKIPPABLE_VIDEO = 2;
+        public const int REWARDED_VIDEO = 4;
 
         private static int initializedTypes;
         private static IInterstitialAdListener interstitialListener;
@@ -19,7 +19,7 @@ namespace AppodealAds.Unity.Api
             initializedTypes |= adTypes;
             if ((adTypes & INTERSTITIAL) != 0)
                 interstitialListener?.onInterstitialFailedToLoad();
-            if ((adTypes & NON_SKIPPABLE_VIDEO) != 0)
+            if ((adTypes & REWARDED_VIDEO) != 0)
                 rewardedVideoListener?.onRewardedVideoFailedToLoad();
         }
 
@@ -33,7 +33,7 @@ namespace AppodealAds.Unity.Api
         public static void setRewardedVideoCallbacks(IRewardedVideoAdListener listener)
         {
             rewardedVideoListener = listener;
-            if ((initializedTypes & NON_SKIPPABLE_VIDEO) != 0)
+            if ((initializedTypes & REWARDED_VIDEO) != 0)
                 listener?.onRewardedVideoFailedToLoad();
         }
 
