@@ -63,7 +63,7 @@ public class AchivmentsScript : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
-        GooglePlayGames.PlayGamesPlatform.Activate();
+        PlayGamesPlatform.Activate();
         ReloadAchve();
 
     }
@@ -79,15 +79,15 @@ public class AchivmentsScript : MonoBehaviour {
             namePrefs = nameAchive + livel.ToString() + "stLevel";
             if (livel == 1)
             {
-                achivId = AchivmentsScript.achivKillerBombers1stLevel;
+                achivId = achivKillerBombers1stLevel;
             }
             if (livel == 2)
             {
-                achivId = AchivmentsScript.achivKillerBombers2stLevel;
+                achivId = achivKillerBombers2stLevel;
             }
             if (livel == 3)
             {
-                achivId = AchivmentsScript.achivKillerBombers3stLevel;
+                achivId = achivKillerBombers3stLevel;
             }
         }
 
@@ -302,7 +302,7 @@ public class AchivmentsScript : MonoBehaviour {
         }
 
         //send achive
-        if (UnityEngine.Social.localUser.authenticated == true)
+        if (Social.localUser.authenticated == true)
         {
             try
             {
@@ -535,9 +535,9 @@ public class AchivmentsScript : MonoBehaviour {
     //show achive UI
     public void ShowAchivments()
     {
-        if (UnityEngine.Social.localUser.authenticated == true)
+        if (Social.localUser.authenticated == true)
         {
-            UnityEngine.Social.ShowAchievementsUI();
+            Social.ShowAchievementsUI();
         }
         else
         {
@@ -545,7 +545,7 @@ public class AchivmentsScript : MonoBehaviour {
             {
                 if (success == true)
                 {
-                    UnityEngine.Social.ShowAchievementsUI();
+                    Social.ShowAchievementsUI();
                 }
 
             });

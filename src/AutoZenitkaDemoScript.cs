@@ -239,7 +239,7 @@ public class AutoZenitkaDemoScript : MonoBehaviour {
 			listBulletOffFire.Add (tekPef);
 		} else {
 			//свободных снарядов нет, нужно клонировать
-			tekPef = (Transform)Instantiate (prefBulletZenitki, tekPlace);
+			tekPef = Instantiate (prefBulletZenitki, tekPlace);
 			tekPef.localPosition = Vector3.zero;
 			tekPef.Rotate (-6f, 0f, 0f);
 			obrazec = tekPef.localRotation;

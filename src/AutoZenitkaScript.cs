@@ -264,7 +264,7 @@ public class AutoZenitkaScript : MonoBehaviour {
 			listBulletOffFire.Add (tekPef);
 		} else {
 			//свободных снарядов нет, нужно клонировать
-			tekPef = (Transform)Instantiate (prefBulletZenitki, tekPlace);
+			tekPef = Instantiate (prefBulletZenitki, tekPlace);
 			tekPef.localPosition = Vector3.zero;
 			tekPef.Rotate (-6f, 0f, 0f);
 			obrazec = tekPef.localRotation;

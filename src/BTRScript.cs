@@ -112,7 +112,7 @@ public class BTRScript : MonoBehaviour {
 						//Достижения
 						Camera.main.transform.GetComponent<AchivmentsScript>().AddTotalKilling();
 					}
-					spark = (Transform)Instantiate (prefExplosion);
+					spark = Instantiate (prefExplosion);
 					spark.position = collision.transform.position;
 
 				} else
@@ -143,7 +143,7 @@ public class BTRScript : MonoBehaviour {
 					if (tip == 2) {
 						Camera.main.transform.GetComponent<AchivmentsScript> ().AddHitsRow ();
 					}
-					spark = (Transform)Instantiate (prefBigExplosion);
+					spark = Instantiate (prefBigExplosion);
 					spark.position = collision.transform.position;
 				}
 
@@ -164,7 +164,7 @@ public class BTRScript : MonoBehaviour {
 		if (collision.transform.tag == "mine") {
 			if (lives > 0) {
 				Transform spark;
-				spark = (Transform)Instantiate (prefBigExplosion);
+				spark = Instantiate (prefBigExplosion);
 				spark.position = collision.transform.position;
 				Destroy (collision.transform.gameObject);
 				dTime = 0;
@@ -191,7 +191,7 @@ public class BTRScript : MonoBehaviour {
 		//Выстрел
 		//Выпуск снаряда
 		Transform tekPef;
-			tekPef = (Transform)Instantiate (prefBulletBTR, pointFire);
+			tekPef = Instantiate (prefBulletBTR, pointFire);
 		tekPef.localPosition = Vector3.zero;
 			tekPef.parent = null;
 		float f = Random.Range (0.4f, 1.3f);

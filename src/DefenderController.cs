@@ -109,7 +109,7 @@ public class DefenderController : MonoBehaviour {
         fire = false;
         pause = false;
         LoadScene();
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += SceneManager_sceneLoaded;
+        SceneManager.sceneLoaded += SceneManager_sceneLoaded;
     }
 
     private void SceneManager_sceneLoaded(Scene arg0, LoadSceneMode arg1)
@@ -117,7 +117,7 @@ public class DefenderController : MonoBehaviour {
     }
 
     void OnDestroy() {
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
+        SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
     }
 
     private void SetLangvich(int index){
@@ -560,7 +560,7 @@ public class DefenderController : MonoBehaviour {
 		float yAxis = CnControls.CnInputManager.GetAxis("Vertical");
 		Vector3 move = new Vector3(xAxis, yAxis);
 		Vector3 angVel = Vector3.zero;
-		float speed = (float)valueSensitive/100.0f;
+		float speed = valueSensitive/100.0f;
 		if(move.sqrMagnitude > 0.001f && !pause){
 			if(thisGun == 1){
 				zenitkaGlobal.Rotate(Vector3.up * Time.deltaTime * xAxis * 30*speed);
@@ -869,13 +869,13 @@ public class DefenderController : MonoBehaviour {
 				}
 				cout++;
 			}
-			Transform instObj = (Transform)Instantiate(listShips[0],GroupShip);
+			Transform instObj = Instantiate(listShips[0],GroupShip);
 			instObj.GetComponent<ShipScript>().groupRadar = groupRadar;
 			instObj.position = pozition;
 			Quaternion targetRotation = Quaternion.LookRotation(gameObject.transform.position - instObj.position);
 			instObj.rotation = Quaternion.Lerp(instObj.rotation,targetRotation,20);
 			float distance = Vector3.Distance(instObj.position,gameObject.transform.position);
-			float dist = (float)Math.Atan((double)(distance/250.0f));
+			float dist = (float)Math.Atan(distance/250.0f);
 			dist = dist*180/3.14159265359f;
 			float pover = 0;
 			if(UnityEngine.Random.Range(0,2) == 0){
@@ -911,13 +911,13 @@ public class DefenderController : MonoBehaviour {
 				}
 				cout++;
 			}
-			Transform instObj = (Transform)Instantiate(listShips[1],GroupShip);
+			Transform instObj = Instantiate(listShips[1],GroupShip);
 			instObj.GetComponent<ShipScript>().groupRadar = groupRadar;
 			instObj.position = new Vector3(pozition.x,pozition.y+1.0f,pozition.z);
 			Quaternion targetRotation = Quaternion.LookRotation(gameObject.transform.position - instObj.position);
 			instObj.rotation = Quaternion.Lerp(instObj.rotation,targetRotation,20);
 			float distance = Vector3.Distance(instObj.position,gameObject.transform.position);
-			float dist = (float)Math.Atan((double)(distance/200.0f));
+			float dist = (float)Math.Atan(distance/200.0f);
 			dist = dist*180/3.14159265359f;
 			float pover = 0;
 			if(UnityEngine.Random.Range(0,2) == 0){
@@ -953,13 +953,13 @@ public class DefenderController : MonoBehaviour {
 				}
 				cout++;
 			}
-			Transform instObj = (Transform)Instantiate(listShips[2],GroupShip);
+			Transform instObj = Instantiate(listShips[2],GroupShip);
 			instObj.GetComponent<Ship3Script>().groupRadar = groupRadar;
 			instObj.position = pozition;
 			Quaternion targetRotation = Quaternion.LookRotation(gameObject.transform.position - instObj.position);
 			instObj.rotation = Quaternion.Lerp(instObj.rotation,targetRotation,20);
 			float distance = Vector3.Distance(instObj.position,gameObject.transform.position);
-			float dist = (float)Math.Atan((double)(distance/300.0f));
+			float dist = (float)Math.Atan(distance/300.0f);
 			dist = dist*180/3.14159265359f;
 			float pover = 0;
 			if(UnityEngine.Random.Range(0,2) == 0){
@@ -999,7 +999,7 @@ public class DefenderController : MonoBehaviour {
                 }
                 cout++;
             }
-            Transform instObj = (Transform)Instantiate(GroupBomber);
+            Transform instObj = Instantiate(GroupBomber);
             for(int j = 0; j< instObj.childCount; j++){
                 instObj.GetChild(j).GetComponent<BomberScript>().groupRadar = groupRadar;
             }
@@ -1030,7 +1030,7 @@ public class DefenderController : MonoBehaviour {
                 }
                 cout++;
             }
-            Transform instObj = (Transform)Instantiate(prefShturmovik);
+            Transform instObj = Instantiate(prefShturmovik);
             instObj.GetComponent<ShturmovikScript>().groupRadar = groupRadar;
             instObj.position = pozition;
             Quaternion targetRotation = Quaternion.LookRotation(new Vector3(gameObject.transform.position.x, instObj.position.y, gameObject.transform.position.z) - instObj.position);
@@ -1289,7 +1289,7 @@ public class DefenderController : MonoBehaviour {
 		}
 	}
 	public void SendError(string textMasage){
-		Transform tmpPanel = (Transform)Instantiate(prefPanelError, canvas);
+		Transform tmpPanel = Instantiate(prefPanelError, canvas);
 		tmpPanel.Find("Text").GetComponent<Text>().text = textMasage;
 		tmpPanel.GetComponent<Animation>().Play("PanelError");
 	}

@@ -59,7 +59,7 @@ public class MyBodyScript : MonoBehaviour
     {
         // Activation must come before any Social call so that Social uses Play Games, which
         // LiderBoard depends on.
-        GooglePlayGames.PlayGamesPlatform.Activate();//Достижения и рейтинг
+        PlayGamesPlatform.Activate();//Достижения и рейтинг
 
         AddPagon();
     }

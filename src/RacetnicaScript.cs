@@ -74,7 +74,7 @@ public class RacetnicaScript : MonoBehaviour {
 	public void SetCel (Transform cel) {
 		if (freeCauntBullet > 0) {
 			freeCauntBullet--;
-			Transform raceta = (Transform)Instantiate (prefRaceta, pointFire);
+			Transform raceta = Instantiate (prefRaceta, pointFire);
 			raceta.localPosition = Vector3.zero;
 			raceta.parent = null;
 			RacetnicaBulletScript rs = raceta.GetComponent<RacetnicaBulletScript> ();

@@ -833,7 +833,7 @@ public class ShopScript : MonoBehaviour {
 	}
 
 	void SendError(string textMasage) {
-		Transform panelError = (Transform)Instantiate (prefPanelError, canvas);
+		Transform panelError = Instantiate (prefPanelError, canvas);
 		panelError.Find ("Text").GetComponent<Text> ().text = textMasage;
 		panelError.GetComponent<Animation> ().Play ("PanelError");
 	}

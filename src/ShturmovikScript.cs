@@ -70,7 +70,7 @@ public class ShturmovikScript : MonoBehaviour {
 
       if (Vector3.Distance(transform.position, Camera.main.transform.position) > 600 && !step1)
       {
-        Camera.main.transform.GetComponent<DefenderController>().CheckOutEnemies(this.gameObject);
+        Camera.main.transform.GetComponent<DefenderController>().CheckOutEnemies(gameObject);
 
         if (radarModel != null)
           Destroy(radarModel.gameObject);
@@ -92,7 +92,7 @@ public class ShturmovikScript : MonoBehaviour {
     {
       dTime = dTime + Time.deltaTime;
       if (dTime>=10.0f)
-      Destroy(this.gameObject);
+      Destroy(gameObject);
     }
 
     transform.Translate(transform.forward * speed * Time.deltaTime* DoablSpeed, Space.World);
@@ -201,7 +201,7 @@ public class ShturmovikScript : MonoBehaviour {
         transform.Find("shturm/Particle1").gameObject.SetActive(false);
         transform.Find("shturm/Particle2").gameObject.SetActive(true);
 
-        Camera.main.transform.GetComponent<DefenderController>().CheckOutEnemies(this.gameObject);
+        Camera.main.transform.GetComponent<DefenderController>().CheckOutEnemies(gameObject);
         if (radarModel != null)
           Destroy(radarModel.gameObject);
       }
