@@ -325,13 +325,7 @@ public class AchivmentsScript : MonoBehaviour {
     //reload achive and send them
     public void ReloadAchve()
     {
-        bool internetReachable = false;
-        if (Social.localUser.authenticated == true)
-        {
-            internetReachable = true;
-        }
-
-        if (internetReachable == false)
+        if (Social.localUser.authenticated == false)
         {
             return;
         }

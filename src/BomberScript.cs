@@ -34,8 +34,7 @@ public class BomberScript : MonoBehaviour
 
             if (radarModel == null)
             {
-                Transform obj = Instantiate(prefMini, groupRadar);
-                radarModel = obj;
+                radarModel = Instantiate(prefMini, groupRadar);
                 radarModel.localRotation = Quaternion.Euler(new Vector3(0,0, -transform.rotation.eulerAngles.y));
             }
             else

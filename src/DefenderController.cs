@@ -426,37 +426,27 @@ public class DefenderController : MonoBehaviour {
 	/// </summary>
 	/// <returns></returns>
 	private int CalculateShips1(){
-		int count = 0;
-		count = 5 + (int)(PlayerPrefs.GetInt("round") * 0.35);
-		return count;
+		return 5 + (int)(PlayerPrefs.GetInt("round") * 0.35);
 	}
 	private int CalculateShips2(){
-		int count = 0;
-		count = 5 + (int)(PlayerPrefs.GetInt("round") * 0.4);
-		return count;
+		return 5 + (int)(PlayerPrefs.GetInt("round") * 0.4);
 	}
 	private int CalculateShips3(){
-		int count = 0;
-		count = 3 + (int)(PlayerPrefs.GetInt("round") * 0.25);
-		return count;
+		return 3 + (int)(PlayerPrefs.GetInt("round") * 0.25);
 	}
     /// <summary>
     /// Return count Air-01.
     /// </summary>
     /// <returns></returns>
     private int CalculateAir1(){
-		int count = 0;
-		count = 1 + (int)(PlayerPrefs.GetInt("round") * 0.07);
-		return count;
+		return 1 + (int)(PlayerPrefs.GetInt("round") * 0.07);
 	}
 	/// <summary>
 	/// Return count Air-02.
 	/// </summary>
 	/// <returns></returns>
 	private int CalculateAir2(){
-		int count = 0;
-		count = 2 + (int)(PlayerPrefs.GetInt("round") * 0.15);
-		return count;
+		return 2 + (int)(PlayerPrefs.GetInt("round") * 0.15);
 	}
     public void NextRound() {
         canvas.Find("PanelNext").gameObject.SetActive(false);
@@ -559,7 +549,6 @@ public class DefenderController : MonoBehaviour {
         float xAxis = CnControls.CnInputManager.GetAxis("Horizontal");
 		float yAxis = CnControls.CnInputManager.GetAxis("Vertical");
 		Vector3 move = new Vector3(xAxis, yAxis);
-		Vector3 angVel = Vector3.zero;
 		float speed = valueSensitive/100.0f;
 		if(move.sqrMagnitude > 0.001f && !pause){
 			if(thisGun == 1){
@@ -596,7 +585,6 @@ public class DefenderController : MonoBehaviour {
         float xAxis = CnControls.CnInputManager.GetAxis("Horizontal");
         float yAxis = CnControls.CnInputManager.GetAxis("Vertical");
         Vector3 move = new Vector3(xAxis, yAxis);
-		Vector3 angVel = Vector3.zero;
 		float speed = (float)valueSensitive/800;
 		if(move.sqrMagnitude > 0.001f  && !pause){
 			if(thisGun == 1){
@@ -664,13 +652,13 @@ public class DefenderController : MonoBehaviour {
 		buttonPushka_contur.GetComponent<Image>().enabled = false;
 		Quaternion tmpRotate = new Quaternion();
 		if(pushkaGlobal.gameObject.activeSelf){
-			tmpRotate = new Quaternion(pushkaGlobal.rotation.x,pushkaGlobal.rotation.y,pushkaGlobal.rotation.z,pushkaGlobal.rotation.w);
+			tmpRotate = pushkaGlobal.rotation;
 		}
 		if(rPGGlobal.gameObject.activeSelf){
-			tmpRotate = new Quaternion(rPGGlobal.rotation.x,rPGGlobal.rotation.y,rPGGlobal.rotation.z,rPGGlobal.rotation.w);
+			tmpRotate = rPGGlobal.rotation;
 		}
 		if(racetnicaGlobal.gameObject.activeSelf){
-			tmpRotate = new Quaternion(racetnicaGlobal.rotation.x,racetnicaGlobal.rotation.y,racetnicaGlobal.rotation.z,racetnicaGlobal.rotation.w);
+			tmpRotate = racetnicaGlobal.rotation;
 		}
 		pushkaGlobal.gameObject.SetActive(false);
 		rPGGlobal.gameObject.SetActive(false);
@@ -699,13 +687,13 @@ public class DefenderController : MonoBehaviour {
 		buttonPushka_contur.GetComponent<Image>().enabled = true;
 		Quaternion tmpRotate = new Quaternion();
 		if(zenitkaGlobal.gameObject.activeSelf){
-			tmpRotate = new Quaternion(zenitkaGlobal.rotation.x,zenitkaGlobal.rotation.y,zenitkaGlobal.rotation.z,zenitkaGlobal.rotation.w);
+			tmpRotate = zenitkaGlobal.rotation;
 		}
 		if(rPGGlobal.gameObject.activeSelf){
-			tmpRotate = new Quaternion(rPGGlobal.rotation.x,rPGGlobal.rotation.y,rPGGlobal.rotation.z,rPGGlobal.rotation.w);
+			tmpRotate = rPGGlobal.rotation;
 		}
 		if(racetnicaGlobal.gameObject.activeSelf){
-			tmpRotate = new Quaternion(racetnicaGlobal.rotation.x,racetnicaGlobal.rotation.y,racetnicaGlobal.rotation.z,racetnicaGlobal.rotation.w);
+			tmpRotate = racetnicaGlobal.rotation;
 		}
 		zenitkaGlobal.gameObject.SetActive(false);
 		rPGGlobal.gameObject.SetActive(false);
@@ -734,14 +722,14 @@ public class DefenderController : MonoBehaviour {
 		buttonPushka_contur.GetComponent<Image>().enabled = false;
 		Quaternion tmpRotate = new Quaternion();
 		if(zenitkaGlobal.gameObject.activeSelf){
-			tmpRotate = new Quaternion(zenitkaGlobal.rotation.x,zenitkaGlobal.rotation.y,zenitkaGlobal.rotation.z,zenitkaGlobal.rotation.w);
+			tmpRotate = zenitkaGlobal.rotation;
 		}
 		if(pushkaGlobal.gameObject.activeSelf){
-			tmpRotate = new Quaternion(pushkaGlobal.rotation.x,pushkaGlobal.rotation.y,pushkaGlobal.rotation.z,pushkaGlobal.rotation.w);
+			tmpRotate = pushkaGlobal.rotation;
 		}
 
 		if(racetnicaGlobal.gameObject.activeSelf){
-			tmpRotate = new Quaternion(racetnicaGlobal.rotation.x,racetnicaGlobal.rotation.y,racetnicaGlobal.rotation.z,racetnicaGlobal.rotation.w);
+			tmpRotate = racetnicaGlobal.rotation;
 		}
 		zenitkaGlobal.gameObject.SetActive(false);
 		pushkaGlobal.gameObject.SetActive(false);
@@ -770,13 +758,13 @@ public class DefenderController : MonoBehaviour {
 		buttonPushka_contur.GetComponent<Image>().enabled = false;
 		Quaternion tmpRotate = new Quaternion();
 		if(zenitkaGlobal.gameObject.activeSelf){
-			tmpRotate = new Quaternion(zenitkaGlobal.rotation.x,zenitkaGlobal.rotation.y,zenitkaGlobal.rotation.z,zenitkaGlobal.rotation.w);
+			tmpRotate = zenitkaGlobal.rotation;
 		}
 		if(pushkaGlobal.gameObject.activeSelf){
-			tmpRotate = new Quaternion(pushkaGlobal.rotation.x,pushkaGlobal.rotation.y,pushkaGlobal.rotation.z,pushkaGlobal.rotation.w);
+			tmpRotate = pushkaGlobal.rotation;
 		}
 		if(rPGGlobal.gameObject.activeSelf){
-			tmpRotate = new Quaternion(rPGGlobal.rotation.x,rPGGlobal.rotation.y,rPGGlobal.rotation.z,rPGGlobal.rotation.w);
+			tmpRotate = rPGGlobal.rotation;
 		}
 		zenitkaGlobal.gameObject.SetActive(false);
 		pushkaGlobal.gameObject.SetActive(false);

@@ -60,8 +60,7 @@ public class Ship3Script : MonoBehaviour
             if (radarModel == null)
             {
                 // Создание миникатера на радаре
-                Transform radar = Instantiate(prefMini, groupRadar);
-                radarModel = radar;
+                radarModel = Instantiate(prefMini, groupRadar);
                 radarModel.localRotation = Quaternion.Euler(new Vector3(0, 0, -(transform.rotation.eulerAngles.y)));
             }
             else

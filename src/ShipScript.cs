@@ -78,8 +78,7 @@ public class ShipScript : MonoBehaviour
             if (radarModel == null)
             {
                 // Создание миникорабля на радаре
-                Transform radar = Instantiate(prefMini, groupRadar);
-                radarModel = radar;
+                radarModel = Instantiate(prefMini, groupRadar);
                 radarModel.localRotation = Quaternion.Euler(new Vector3(0, 0, -(transform.rotation.eulerAngles.y)));
             }
             else

@@ -227,7 +227,6 @@ public class ShopScript : MonoBehaviour {
 		float z = CnInputManager.GetAxis ("Vertical");
 
 		Vector3 move = new Vector3 (x, z);
-		Vector3 movePlayer = Vector3.zero;
 
 		if (move.sqrMagnitude > 0.001f) {
 			transform.Rotate (Vector3.up * Time.deltaTime * x * 50f);

@@ -79,8 +79,7 @@ public class ShturmovikScript : MonoBehaviour {
 
       if (radarModel == null)
       {
-        Transform targetRobot = Instantiate(prefMini, groupRadar);
-        radarModel = targetRobot;
+        radarModel = Instantiate(prefMini, groupRadar);
       }
       else
       {
