@@ -864,7 +864,7 @@ public class DefenderController : MonoBehaviour {
 			instObj.rotation = Quaternion.Lerp(instObj.rotation,targetRotation,20);
 			float distance = Vector3.Distance(instObj.position,gameObject.transform.position);
 			float dist = (float)Math.Atan(distance/250.0f);
-			dist = dist*180/3.14159265359f;
+			dist = dist*180/Mathf.PI;
 			float pover = 0;
 			if(UnityEngine.Random.Range(0,2) == 0){
 				pover = 90 - dist;
@@ -906,7 +906,7 @@ public class DefenderController : MonoBehaviour {
 			instObj.rotation = Quaternion.Lerp(instObj.rotation,targetRotation,20);
 			float distance = Vector3.Distance(instObj.position,gameObject.transform.position);
 			float dist = (float)Math.Atan(distance/200.0f);
-			dist = dist*180/3.14159265359f;
+			dist = dist*180/Mathf.PI;
 			float pover = 0;
 			if(UnityEngine.Random.Range(0,2) == 0){
 				pover = 90 - dist;
@@ -948,7 +948,7 @@ public class DefenderController : MonoBehaviour {
 			instObj.rotation = Quaternion.Lerp(instObj.rotation,targetRotation,20);
 			float distance = Vector3.Distance(instObj.position,gameObject.transform.position);
 			float dist = (float)Math.Atan(distance/300.0f);
-			dist = dist*180/3.14159265359f;
+			dist = dist*180/Mathf.PI;
 			float pover = 0;
 			if(UnityEngine.Random.Range(0,2) == 0){
 				pover = 90 - dist;

@@ -60,7 +60,7 @@ public class PushkaScript : MonoBehaviour
             newBullet.gameObject.SetActive(true);
             listBulletFire.Remove(listBulletFire[0]);
             newBullet.SetParent(pointBullet);
-            newBullet.localPosition = new Vector3(0, 0, 0);
+            newBullet.localPosition = Vector3.zero;
             newBullet.localRotation = obrazec;
             newBullet.parent = null;
             newBullet.GetComponent<Rigidbody>().isKinematic = true;
@@ -71,7 +71,7 @@ public class PushkaScript : MonoBehaviour
         else // нет - клонируем
         {
             newBullet = Instantiate(prefBulletPushki, pointBullet);
-            newBullet.localPosition = new Vector3(0, 0, 0);
+            newBullet.localPosition = Vector3.zero;
             obrazec = newBullet.localRotation;
             newBullet.parent = null;
             newBullet.GetComponent<Rigidbody>().AddForce(newBullet.forward * 800);

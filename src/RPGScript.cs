@@ -37,7 +37,7 @@ public class RPGScript : MonoBehaviour
 
         // ракета
         Transform newBullet = Instantiate(prefBulletRPG, pointBullet);
-        newBullet.localPosition = new Vector3(0, 0, 0);
+        newBullet.localPosition = Vector3.zero;
         newBullet.parent = null;
         newBullet.GetComponent<BulletScript>().mainCamera = transform;
         newBullet.GetComponent<BulletScript>().indexGun = 3;

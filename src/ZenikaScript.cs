@@ -163,7 +163,7 @@ public class ZenikaScript : MonoBehaviour
             newBullet.gameObject.SetActive(true);
             listBulletFire.Remove(listBulletFire[0]);
             newBullet.SetParent(pointBullet);
-            newBullet.localPosition = new Vector3(0, 0, 0);
+            newBullet.localPosition = Vector3.zero;
             newBullet.localRotation = obrazec;
             newBullet.parent = null;
             newBullet.GetComponent<Rigidbody>().isKinematic = true;
@@ -174,7 +174,7 @@ public class ZenikaScript : MonoBehaviour
         else
         {
             newBullet = Instantiate(prefBulletZenitki, pointBullet);
-            newBullet.localPosition = new Vector3(0, 0, 0);
+            newBullet.localPosition = Vector3.zero;
             obrazec = newBullet.localRotation;
             newBullet.parent = null;
             newBullet.GetComponent<Rigidbody>().AddForce(newBullet.forward * -400);
@@ -228,7 +228,7 @@ public class ZenikaScript : MonoBehaviour
                     tr *= 0.98f;
                 }
 
-                indikatorFire.rotation = new Quaternion(0, 0, 0, 1);
+                indikatorFire.rotation = Quaternion.identity;
                 indikatorFire.Rotate(Vector3.forward * (-360 * tr));
 
                 //индикатор перегрева 

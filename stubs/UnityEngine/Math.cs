@@ -1,10 +1,15 @@
-// Engine stand-in: Unity's math types (Vector2, Vector3, Quaternion, Color), Random, Time and Space,
-// in Unity's conventions: left-handed, Euler angles in degrees applied Z, then X, then Y.
+// Engine stand-in: Unity's math types (Vector2, Vector3, Quaternion, Color, Mathf.PI), Random, Time and
+// Space, in Unity's conventions: left-handed, Euler angles in degrees applied Z, then X, then Y.
 using System;
 
 namespace UnityEngine
 {
     public enum Space { World, Self }
+
+    public static class Mathf
+    {
+        public const float PI = (float)Math.PI;
+    }
 
     public struct Vector2
     {
