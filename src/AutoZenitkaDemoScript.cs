@@ -56,9 +56,9 @@ public class AutoZenitkaDemoScript : MonoBehaviour {
 		//ищем цель, координаты цели, стреляем
 		if (cel == null) {
 			//Поиск бомбера в миссии
-			GameObject[] searcshGO;
-			searcshGO = GameObject.FindGameObjectsWithTag ("bomber");
-			foreach (GameObject res in searcshGO) {
+			GameObject[] searchGO;
+			searchGO = GameObject.FindGameObjectsWithTag ("bomber");
+			foreach (GameObject res in searchGO) {
 				if (res.GetComponent<BomberScript> ().lives > 0) {
 					if (Islast (res) == true) {
 						continue;
@@ -79,9 +79,9 @@ public class AutoZenitkaDemoScript : MonoBehaviour {
 			}
 
 			//Поиск штурмовика в миссии
-			GameObject[] searcshGOShturm;
-			searcshGOShturm = GameObject.FindGameObjectsWithTag ("Shturmovik");
-			foreach (GameObject res in searcshGOShturm) {
+			GameObject[] searchGOShturm;
+			searchGOShturm = GameObject.FindGameObjectsWithTag ("Shturmovik");
+			foreach (GameObject res in searchGOShturm) {
 				if (res.GetComponent<ShturmovikScript> ().lives > 0) {
 					if (Islast (res) == true) {
 						continue;
@@ -186,21 +186,21 @@ public class AutoZenitkaDemoScript : MonoBehaviour {
 
 	bool Islast (GameObject obgect)
 	{
-		bool tres = false;
+		bool found = false;
 		foreach (GameObject res in listLast) {
 			if (res == obgect) {
-				tres = true;
+				found = true;
 				break;
 			}
 		}
-		return tres;
+		return found;
 	}
 
 	void Fire (Transform tekStvol)
 	{	
 		//Анимация ствола
-		Animation t1 = tekStvol.GetComponent<Animation> ();
-		t1.Play ("Fire");
+		Animation anim = tekStvol.GetComponent<Animation> ();
+		anim.Play ("Fire");
 
 
 		AudioSource aus = GetComponent<AudioSource> ();
@@ -220,40 +220,40 @@ public class AutoZenitkaDemoScript : MonoBehaviour {
 		}
 
 		//Выпуск снаряда
-		Transform tekPef;
+		Transform tekBullet;
 		if (listBulletFire.Count > 0) {
 			//есть свободные снаряды
-			tekPef = listBulletFire [0];
-			tekPef.gameObject.SetActive (true);
+			tekBullet = listBulletFire [0];
+			tekBullet.gameObject.SetActive (true);
 			listBulletFire.Remove (listBulletFire [0]);
-			tekPef.SetParent (tekPlace);
-			tekPef.localPosition = Vector3.zero;
-			tekPef.localRotation = obrazec;
-			tekPef.parent = null;
-			tekPef.GetComponent<Rigidbody> ().isKinematic = true;
-			tekPef.GetComponent<Rigidbody> ().isKinematic = false;
+			tekBullet.SetParent (tekPlace);
+			tekBullet.localPosition = Vector3.zero;
+			tekBullet.localRotation = obrazec;
+			tekBullet.parent = null;
+			tekBullet.GetComponent<Rigidbody> ().isKinematic = true;
+			tekBullet.GetComponent<Rigidbody> ().isKinematic = false;
 			float f = Random.Range (0.6f, 1.2f);
-			tekPef.GetComponent<Rigidbody> ().AddForce (tekPef.forward * -400f *f);
+			tekBullet.GetComponent<Rigidbody> ().AddForce (tekBullet.forward * -400f *f);
 			f = Random.Range (-1.1f, 1.1f);
-			tekPef.GetComponent<Rigidbody> ().AddForce (tekPef.right *f * 10f);
-			listBulletOffFire.Add (tekPef);
+			tekBullet.GetComponent<Rigidbody> ().AddForce (tekBullet.right *f * 10f);
+			listBulletOffFire.Add (tekBullet);
 		} else {
 			//свободных снарядов нет, нужно клонировать
-			tekPef = Instantiate (prefBulletZenitki, tekPlace);
-			tekPef.localPosition = Vector3.zero;
-			tekPef.Rotate (-6f, 0f, 0f);
-			obrazec = tekPef.localRotation;
-			tekPef.parent = null;
+			tekBullet = Instantiate (prefBulletZenitki, tekPlace);
+			tekBullet.localPosition = Vector3.zero;
+			tekBullet.Rotate (-6f, 0f, 0f);
+			obrazec = tekBullet.localRotation;
+			tekBullet.parent = null;
 			float f = Random.Range (0.6f, 1.2f);
-			tekPef.GetComponent<Rigidbody> ().AddForce (tekPef.forward * -400f*f);
+			tekBullet.GetComponent<Rigidbody> ().AddForce (tekBullet.forward * -400f*f);
 			f = Random.Range (-1.1f, 1.1f);
-			tekPef.GetComponent<Rigidbody> ().AddForce (tekPef.right *f  *10f);
-			tekPef.GetComponent<BulletScript> ().mainCamera = transform;
-			tekPef.GetComponent<BulletScript> ().indexGun = 4;
-			tekPef.GetComponent<BulletScript> ().livel = livelBullet;
-			listBulletOffFire.Add (tekPef);
+			tekBullet.GetComponent<Rigidbody> ().AddForce (tekBullet.right *f  *10f);
+			tekBullet.GetComponent<BulletScript> ().mainCamera = transform;
+			tekBullet.GetComponent<BulletScript> ().indexGun = 4;
+			tekBullet.GetComponent<BulletScript> ().livel = livelBullet;
+			listBulletOffFire.Add (tekBullet);
 		}
-		tekPef.Find ("Tracer").gameObject.SetActive (true);
+		tekBullet.Find ("Tracer").gameObject.SetActive (true);
 
 
 		//Дым из ствола

@@ -73,11 +73,11 @@ public class BTRScript : MonoBehaviour {
 		}
 	}
 
-	public void StartBTR(Vector3 perStartPoint, Vector3 perStartPoint2)
+	public void StartBTR(Vector3 perStartPoint, Vector3 perEndPoint)
 	{
 		startPoint = perStartPoint;
-		Vector2 pero = Random.insideUnitCircle*7f+ new Vector2(perStartPoint2.x, perStartPoint2.z);
-		endPoint = new Vector3 (pero.x,perStartPoint2.y, pero.y);
+		Vector2 randPoint = Random.insideUnitCircle*7f+ new Vector2(perEndPoint.x, perEndPoint.z);
+		endPoint = new Vector3 (randPoint.x,perEndPoint.y, randPoint.y);
 
 		//Ставим на старт
 		start = true;
@@ -94,18 +94,18 @@ public class BTRScript : MonoBehaviour {
 					//пулемет
 					lives -= 10;
 					if (lives <= 0) {
-						int ses = PlayerPrefs.GetInt ("countKillsBTR") + 1;
-						if (ses >= 500 && PlayerPrefs.GetInt ("achivKillerBTR3stLevel") == 0 && PlayerPrefs.GetInt ("AddachivKillerBTR3stLevel") == 0) {
+						int ubil = PlayerPrefs.GetInt ("countKillsBTR") + 1;
+						if (ubil >= 500 && PlayerPrefs.GetInt ("achivKillerBTR3stLevel") == 0 && PlayerPrefs.GetInt ("AddachivKillerBTR3stLevel") == 0) {
 							Camera.main.transform.GetComponent<AchivmentsScript> ().AddAchive ("achivKillerBTR", 3);
 						}
-						if (ses >= 50 && PlayerPrefs.GetInt ("achivKillerBTR2stLevel") == 0 && PlayerPrefs.GetInt ("AddachivKillerBTR2stLevel") == 0) {
+						if (ubil >= 50 && PlayerPrefs.GetInt ("achivKillerBTR2stLevel") == 0 && PlayerPrefs.GetInt ("AddachivKillerBTR2stLevel") == 0) {
 							Camera.main.transform.GetComponent<AchivmentsScript> ().AddAchive ("achivKillerBTR", 2);
 						}
-						if (ses >= 5 && PlayerPrefs.GetInt ("achivKillerBTR1stLevel") == 0 && PlayerPrefs.GetInt ("AddachivKillerBTR1stLevel") == 0) {
+						if (ubil >= 5 && PlayerPrefs.GetInt ("achivKillerBTR1stLevel") == 0 && PlayerPrefs.GetInt ("AddachivKillerBTR1stLevel") == 0) {
 							Camera.main.transform.GetComponent<AchivmentsScript> ().AddAchive ("achivKillerBTR", 1);
 						}
-						if (ses < 500) {
-							PlayerPrefs.SetInt ("countKillsBTR", ses);
+						if (ubil < 500) {
+							PlayerPrefs.SetInt ("countKillsBTR", ubil);
 							PlayerPrefs.Save ();
 						}
 
@@ -120,18 +120,18 @@ public class BTRScript : MonoBehaviour {
 					//тяжелый пулемет или 20
 					lives -= 25;
 					if (lives <= 0) {
-						int ses = PlayerPrefs.GetInt ("countKillsBTR") + 1;
-						if (ses >= 500 && PlayerPrefs.GetInt ("achivKillerBTR3stLevel") == 0 && PlayerPrefs.GetInt ("AddachivKillerBTR3stLevel") == 0) {
+						int ubil = PlayerPrefs.GetInt ("countKillsBTR") + 1;
+						if (ubil >= 500 && PlayerPrefs.GetInt ("achivKillerBTR3stLevel") == 0 && PlayerPrefs.GetInt ("AddachivKillerBTR3stLevel") == 0) {
 							Camera.main.transform.GetComponent<AchivmentsScript> ().AddAchive ("achivKillerBTR", 3);
 						}
-						if (ses >= 50 && PlayerPrefs.GetInt ("achivKillerBTR2stLevel") == 0 && PlayerPrefs.GetInt ("AddachivKillerBTR2stLevel") == 0) {
+						if (ubil >= 50 && PlayerPrefs.GetInt ("achivKillerBTR2stLevel") == 0 && PlayerPrefs.GetInt ("AddachivKillerBTR2stLevel") == 0) {
 							Camera.main.transform.GetComponent<AchivmentsScript> ().AddAchive ("achivKillerBTR", 2);
 						}
-						if (ses >= 5 && PlayerPrefs.GetInt ("achivKillerBTR1stLevel") == 0 && PlayerPrefs.GetInt ("AddachivKillerBTR1stLevel") == 0) {
+						if (ubil >= 5 && PlayerPrefs.GetInt ("achivKillerBTR1stLevel") == 0 && PlayerPrefs.GetInt ("AddachivKillerBTR1stLevel") == 0) {
 							Camera.main.transform.GetComponent<AchivmentsScript> ().AddAchive ("achivKillerBTR", 1);
 						}
-						if (ses < 500) {
-							PlayerPrefs.SetInt ("countKillsBTR", ses);
+						if (ubil < 500) {
+							PlayerPrefs.SetInt ("countKillsBTR", ubil);
 							PlayerPrefs.Save ();
 						}
 						//Достижения
@@ -190,12 +190,12 @@ public class BTRScript : MonoBehaviour {
 
 		//Выстрел
 		//Выпуск снаряда
-		Transform tekPef;
-			tekPef = Instantiate (prefBulletBTR, pointFire);
-		tekPef.localPosition = Vector3.zero;
-			tekPef.parent = null;
+		Transform tekBullet;
+			tekBullet = Instantiate (prefBulletBTR, pointFire);
+		tekBullet.localPosition = Vector3.zero;
+			tekBullet.parent = null;
 		float f = Random.Range (0.4f, 1.3f);
-		tekPef.GetComponent<Rigidbody> ().AddForce (tekPef.forward * 350f*f);
+		tekBullet.GetComponent<Rigidbody> ().AddForce (tekBullet.forward * 350f*f);
 
 	}
 

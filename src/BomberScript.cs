@@ -69,10 +69,10 @@ public class BomberScript : MonoBehaviour
         {
             Transform obj;
             //тип снаряда
-            int Bullet = collision.transform.GetComponent<BulletScript>().indexGun;
+            int indexGun = collision.transform.GetComponent<BulletScript>().indexGun;
             int lvl = collision.transform.GetComponent<BulletScript>().livel;
             // калаш
-            if (Bullet == 1)
+            if (indexGun == 1)
             {
                 if (lvl == 2)
                 {
@@ -114,7 +114,7 @@ public class BomberScript : MonoBehaviour
                 obj.position = collision.transform.position;
             }
             //пушка
-            if (Bullet == 2)
+            if (indexGun == 2)
             {
                 if (lvl == 2)
                 {
@@ -158,7 +158,7 @@ public class BomberScript : MonoBehaviour
                 obj.position = collision.transform.position;
             }
             //зенитка
-            if (Bullet == 4)
+            if (indexGun == 4)
             {
                 if (lvl == 2)
                 {

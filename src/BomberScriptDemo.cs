@@ -56,23 +56,23 @@ public class BomberScriptDemo : MonoBehaviour
         {
             Transform obj;
             //тип снаряда
-            int Bullet = collision.transform.GetComponent<BulletScript>().indexGun;
+            int indexGun = collision.transform.GetComponent<BulletScript>().indexGun;
             // калаш
-            if (Bullet == 1)
+            if (indexGun == 1)
             {
                 lives -= 10;
                 obj = Instantiate(prefExplosion);
                 obj.position = collision.transform.position;
             }
             //пушка
-            if (Bullet == 2)
+            if (indexGun == 2)
             {
                 lives -= 50;
                 obj = Instantiate(prefExplosion);
                 obj.position = collision.transform.position;
             }
             //зенитка
-            if (Bullet == 4)
+            if (indexGun == 4)
             {
                 lives -= 10;
                 obj = Instantiate(prefExplosion);

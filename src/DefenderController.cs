@@ -863,13 +863,13 @@ public class DefenderController : MonoBehaviour {
 			Quaternion targetRotation = Quaternion.LookRotation(gameObject.transform.position - instObj.position);
 			instObj.rotation = Quaternion.Lerp(instObj.rotation,targetRotation,20);
 			float distance = Vector3.Distance(instObj.position,gameObject.transform.position);
-			float dist = (float)Math.Atan(distance/250.0f);
-			dist = dist*180/Mathf.PI;
+			float angle = (float)Math.Atan(distance/250.0f);
+			angle = angle*180/Mathf.PI;
 			float pover = 0;
 			if(UnityEngine.Random.Range(0,2) == 0){
-				pover = 90 - dist;
+				pover = 90 - angle;
 			}else{
-				pover = - (90 - dist);
+				pover = - (90 - angle);
 			}
 			instObj.rotation = new Quaternion(0,instObj.rotation.y,0,instObj.rotation.w);
 			instObj.Rotate(new Vector3(0, pover,0));
@@ -905,13 +905,13 @@ public class DefenderController : MonoBehaviour {
 			Quaternion targetRotation = Quaternion.LookRotation(gameObject.transform.position - instObj.position);
 			instObj.rotation = Quaternion.Lerp(instObj.rotation,targetRotation,20);
 			float distance = Vector3.Distance(instObj.position,gameObject.transform.position);
-			float dist = (float)Math.Atan(distance/200.0f);
-			dist = dist*180/Mathf.PI;
+			float angle = (float)Math.Atan(distance/200.0f);
+			angle = angle*180/Mathf.PI;
 			float pover = 0;
 			if(UnityEngine.Random.Range(0,2) == 0){
-				pover = 90 - dist;
+				pover = 90 - angle;
 			}else{
-				pover = - (90 - dist);
+				pover = - (90 - angle);
 			}
 			instObj.rotation = new Quaternion(0,instObj.rotation.y,0,instObj.rotation.w);
 			instObj.Rotate(new Vector3(0, pover,0));
@@ -947,13 +947,13 @@ public class DefenderController : MonoBehaviour {
 			Quaternion targetRotation = Quaternion.LookRotation(gameObject.transform.position - instObj.position);
 			instObj.rotation = Quaternion.Lerp(instObj.rotation,targetRotation,20);
 			float distance = Vector3.Distance(instObj.position,gameObject.transform.position);
-			float dist = (float)Math.Atan(distance/300.0f);
-			dist = dist*180/Mathf.PI;
+			float angle = (float)Math.Atan(distance/300.0f);
+			angle = angle*180/Mathf.PI;
 			float pover = 0;
 			if(UnityEngine.Random.Range(0,2) == 0){
-				pover = 90 - dist;
+				pover = 90 - angle;
 			}else{
-				pover = - (90 - dist);
+				pover = - (90 - angle);
 			}
 			instObj.rotation = new Quaternion(0,instObj.rotation.y,0,instObj.rotation.w);
 			instObj.Rotate(new Vector3(0, pover,0));

@@ -114,7 +114,7 @@ public class ShopScript : MonoBehaviour {
 		}
 		ReloadShop ();
 		PurchaseManager.OnPurchaseConsumable += PurchaseManager_OnPurchaseConsumable;
-		SceneManager.sceneLoaded += SceneManager_sceneLoaded2;
+		SceneManager.sceneLoaded += SceneManager_sceneLoaded;
 	}
 	void SetLangvich (int index) {
 		lang = index;
@@ -180,31 +180,31 @@ public class ShopScript : MonoBehaviour {
 		}
 	}
 
-	private void SceneManager_sceneLoaded2 (Scene arg0, LoadSceneMode arg1)
+	private void SceneManager_sceneLoaded (Scene arg0, LoadSceneMode arg1)
 	{
 	}
 
 	void OnDestroy () {
-		SceneManager.sceneLoaded -= SceneManager_sceneLoaded2;
+		SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
 	}
 
 	private void PurchaseManager_OnPurchaseConsumable (PurchaseEventArgs args)
 	{
 		if (!buy_5000) {
-			int add = GetMoney();
+			int money = GetMoney();
 			if (args.purchasedProduct.definition.id == "money_add") {
-				add += 5000;
+				money += 5000;
 			}
 			if (args.purchasedProduct.definition.id == "money_add_10000") {
-				add += 10000;
+				money += 10000;
 			}
 			if (args.purchasedProduct.definition.id == "money_add_15000") {
-				add += 15000;
+				money += 15000;
 			}
 			if (args.purchasedProduct.definition.id == "money_add_50000") {
-				add += 50000;
+				money += 50000;
 			}
-			SetMoney (add, true);
+			SetMoney (money, true);
 			buy_5000 = true;
 			ButtonBuy.GetComponent<Button> ().interactable = false;
 			panelBuyMoney.SetActive (false);
@@ -903,18 +903,18 @@ public class ShopScript : MonoBehaviour {
 	}
 
 	void SetMoney(int money, bool save) {
-		int add = Random.Range (-1000, 5000);
-		money += add;
+		int delta = Random.Range (-1000, 5000);
+		money += delta;
 		PlayerPrefs.SetInt("money", money);
-		PlayerPrefs.SetInt ("delta_money", add);
+		PlayerPrefs.SetInt ("delta_money", delta);
 		if (save) {
 			PlayerPrefs.Save ();
 		}
 	}
 	int GetMoney() {
-		int minus_money = PlayerPrefs.GetInt ("money");
-		minus_money -= PlayerPrefs.GetInt ("delta_money");
-		return minus_money;
+		int money = PlayerPrefs.GetInt ("money");
+		money -= PlayerPrefs.GetInt ("delta_money");
+		return money;
 	}
 
 	public void TranslateCamera(int index) {

@@ -29,8 +29,8 @@ public class ShturmovikScript : MonoBehaviour {
         dTime = dTime + Time.deltaTime;
         if (dTime >= 0.2)
         {
-          Quaternion asd = Quaternion.LookRotation(Camera.main.transform.position - transform.position);
-          transform.rotation = Quaternion.Lerp(transform.rotation, asd, 50f);
+          Quaternion targetRotation = Quaternion.LookRotation(Camera.main.transform.position - transform.position);
+          transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, 50f);
           speed = 50;
           step1 = false;
           step2 = true;
@@ -43,8 +43,8 @@ public class ShturmovikScript : MonoBehaviour {
         dTime = dTime + Time.deltaTime;
         if (dTime >= 0.2)
         {
-          Quaternion asd = Quaternion.LookRotation(Camera.main.transform.position - prefBulletBomber.position);
-          prefBulletBomber.rotation = Quaternion.Lerp(prefBulletBomber.rotation, asd, 50f);
+          Quaternion targetRotation = Quaternion.LookRotation(Camera.main.transform.position - prefBulletBomber.position);
+          prefBulletBomber.rotation = Quaternion.Lerp(prefBulletBomber.rotation, targetRotation, 50f);
           prefBulletBomber.gameObject.GetComponent<Rigidbody>().isKinematic = false;
           prefBulletBomber.parent = null;
           prefBulletBomber.Rotate(new Vector3(-8, 0, 0));
