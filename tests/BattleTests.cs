@@ -1,4 +1,4 @@
-// Бой, сцена 1: issue 4, работы 1, 2, 4-8; issue 5, промахи 2 и 3; issue 9, находка 4.
+// Бой, сцена 1: панель раунда, ход раунда, победа и конец игры, настройки и меню, рейтинги, реклама.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -164,7 +164,7 @@ public class BattleTests
         Assert.Equal("95%", Text("lives/Text"));
         Bombs();
         Assert.Equal("0%", Text("lives/Text"));
-        // Промах 2: громкость взрыва valueSound / 100f, у shipBullet и airBullet.
+        // Громкость взрыва valueSound / 100f, у shipBullet и airBullet.
         Assert.Equal(Enumerable.Repeat(0.5f, 11), Roots("SoundBomb(Clone)").Select(g => g.GetComponent<AudioSource>().volume));
         Assert.True(On("GameOver") && !On("lives") && !On("Button") && Ui<Button>("GameOver/Button").interactable);
         Game.Frames(150);
@@ -335,7 +335,7 @@ public class BattleTests
         Win();                  // третья игра, показа нет - бой заново
         Assert.Equal(3, Pref("IterationADS"));
 
-        // Промах 3: куплено no_ADS, баннер загружен - мимо рекламы.
+        // Куплено no_ADS, баннер загружен - мимо рекламы.
         PlayerPrefs.SetInt("no_ADS", 1);
         Game.Get<MainAdsScript>("Ads").bannerLoaded = true;
         Win();

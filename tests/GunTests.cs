@@ -1,4 +1,4 @@
-// Guns of the battle (issue 4 job 3), the new classes of issue 3, the damage rules they rest on, issue 5 slip 1, issue 9 find 5.
+// Guns of the battle, the cannon, RPG, rocket launcher, landing boat and carriers, and the damage rules they rest on.
 using System;
 using System.IO;
 using System.Linq;
@@ -326,7 +326,7 @@ public class GunTests
         float y = bombers[0].transform.position.y;
         Game.Frames(10);
         Assert.True(bombers[0].transform.position.y < y); // falls
-        // Storm trooper: level 3 at 500 kills with level 1 queued (issue 5 slip 1), gun 1 and 2
+        // Storm trooper: level 3 at 500 kills with level 1 queued, gun 1 and 2
         foreach (int gun in new[] { 1, 2 })
         {
             PlayerPrefs.SetInt("AddachivKillerStormTroopers3stLevel", 0);

@@ -1,4 +1,4 @@
-// Магазин (сцена 2), магазин приложений (PurchaseManager), ролик за монеты (сцена 3; issue 9, находка 1), демо (сцена 4).
+// Магазин (сцена 2), магазин приложений (PurchaseManager), ролик за монеты (сцена 3), демо (сцена 4).
 using System;
 using System.Collections.Generic;
 using System.IO;
